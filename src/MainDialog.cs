@@ -7,6 +7,10 @@ using System.Diagnostics;
 using Histograms;
 using QD;
 using QDNative;
+using static Histograms.Histogram;
+using static QDNative.FileParserType;
+using static QDNative.Native;
+using static QDNative.SearchResult_Type;
 
 namespace CodeDiag
 {
@@ -16,6 +20,11 @@ namespace CodeDiag
         unsafe Data_Folder*          mParse_Folder;
         unsafe Data_Node*            mParse_Select;
         unsafe Counter_Histogram*    mParse_Histogram;
+
+        public MainDialog()
+        {
+            InitializeComponent();
+        }
 
         /// <summary>
         /// This picks the folder for the current selection. A selected node's own folder data wins.
@@ -35,6 +44,28 @@ namespace CodeDiag
                     return mParse_Folder->mParent;
             }
             return mParse_Folder;
+        }
+
+        private unsafe void Parse_File_Update()
+        {
+            // The choice is dropped first: Mono's Items.Clear raises no SelectedIndexChanged.
+            mFiles.SelectedIndex = -1;
+            mFiles.Items.Clear();
+            mOpenFolderBtn.Enabled = mParse_Folder != null;
+            if (mParse_Folder != null)
+            {
+                for (int i = 0; i < mParse_Folder->mFolderNum; ++i) mFiles.Items.Add(Module1.StringWideToString(mParse_Folder->mFolders[i].Name()));
+                for (int i = 0; i < mParse_Folder->mFileNum; ++i) mFiles.Items.Add(Module1.StringWideToString(mParse_Folder->mFiles[i].Name()));
+            }
+        }
+
+        private void mParseStructure_Callback_Started()
+        {
+            Cursor.Current = Cursors.WaitCursor;
+        }
+        private void mParseStructure_Callback_Ended()
+        {
+            Cursor.Current = Cursors.Default;
         }
 
         private unsafe void Parse_Counter_Update()
@@ -333,6 +364,7 @@ namespace CodeDiag
                         if (defptr != null) muldefs = (int**)defptr;
                         mParse_Histogram = histogram_create(data3, folder, ref muldefnum, ref muldefs);
                     }
+                    new DisplayForm(mParse_Histogram, data3->mName).Show();
                 }
             }
         }
@@ -362,6 +394,12 @@ namespace CodeDiag
         private void mFiles_SelectedIndexChanged(object sender, EventArgs e)
         {
             mOpenFileBtn.Enabled = mFiles.SelectedItem != null;
+            var index = mFiles.SelectedIndex;
+            unsafe
+            {
+                // The list holds the current folder's subfolders, then its files.
+                if (index >= 0) mParse_Select = index < mParse_Folder->mFolderNum ? (Data_Node*)&mParse_Folder->mFolders[index] : (Data_Node*)&mParse_Folder->mFiles[index - mParse_Folder->mFolderNum];
+            }
             Parse_Counter_Update();
         }
 
@@ -381,9 +419,8 @@ namespace CodeDiag
         }
         private unsafe void mOpenFileBtn_Click(object sender, EventArgs e)
         {
-            // This uses the same folder resolution as the folder button, so it opens the resolved
-            // folder's path rather than a specific file from the list.
-            var file = mParse_Folder_Get();
+            // This opens the path of the entry selected in the list.
+            var file = mParse_Select;
             try
             {
                 System.Diagnostics.Process.Start("explorer", "\"" + Module1.StringWideToString(file->mPath) + "\"");

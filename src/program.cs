@@ -4,8 +4,18 @@ using System.Drawing;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Histograms;
+using QD;
 namespace CodeDiag
 {
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.Run(new MainDialog());
+		}
+	}
 	public unsafe partial class DisplayForm : Form
 	{
 		private Bitmap mBitmap;
@@ -61,6 +71,28 @@ namespace CodeDiag
 			{
 				components.Dispose();
 			}
+		}
+		private void DisplayForm_Load(object sender, EventArgs e)
+		{
+			Bitmap_Create();
+			Bitmap_DrawString(Module1.StringWideToString(mNodeName), 10, 10);
+			// Each series gets a band: its name, then its bars, the largest bin at full height.
+			uint band = (uint)((768 - 50) / (int)mData->mDefNum);
+			for (ulong s = 0; s < mData->mDefNum; ++s)
+			{
+				uint top = 50 + (uint)s * band;
+				var def = mData->mDefs[s];
+				Bitmap_DrawString(def == null ? "" : Module1.StringWideToString(def->mName), 10, top);
+				var bins = mData->mBins + s * (ulong)mData->mBinNum;
+				ulong max = 1;
+				for (int b = 0; b < mData->mBinNum; ++b) max = Math.Max(max, bins[b]);
+				for (int b = 0; b < mData->mBinNum; ++b)
+				{
+					uint height = (uint)(bins[b] * (band - 40) / max);
+					Bitmap_FillRectangle(10 + (uint)b * 100, top + band - 5 - height, 90, height);
+				}
+			}
+			mPictureBox.Image = mBitmap;
 		}
 		private void Bitmap_Create()
 		{
