@@ -77,7 +77,10 @@ namespace QDNative
             if (mNum == mCapacity)
             {
                 mCapacity = Math.Max(8, mCapacity * 2);
-                mArray = (int*)Marshal.ReAllocHGlobal((IntPtr)mArray, (IntPtr)(mCapacity * sizeof(int)));
+                var array = (int*)Utils.System_Alloc(mCapacity * sizeof(int));
+                for (int i = 0; i < mNum; ++i) array[i] = mArray[i];
+                Utils.System_Free(mArray);
+                mArray = array;
             }
             mArray[mNum++] = aValue;
         }
