@@ -31,9 +31,9 @@ namespace CodeDiag.Tests
             return form;
         }
 
-        public static T Control<T>(MainDialog aForm, string aName)
+        public static T Control<T>(Form aForm, string aName)
         {
-            return (T)typeof(MainDialog).GetField(aName, Private).GetValue(aForm);
+            return (T)aForm.GetType().GetField(aName, Private).GetValue(aForm);
         }
         // Mono's FieldInfo takes and gives no pointers, so pointer fields are read and written
         // through emitted field loads and stores.
