@@ -30,7 +30,6 @@ namespace QDNative
 
     public unsafe struct FileParser_List
     {
-        public int FileParserNum;
         public FileParser* FileParserTable;
 
         public void Release()
@@ -199,7 +198,6 @@ namespace QDNative
         public static FileParser_List* dll_fileparsers_get()
         {
             var list = (FileParser_List*)Utils.System_Alloc(sizeof(FileParser_List));
-            list->FileParserNum = mFileParserNum;
             list->FileParserTable = (FileParser*)Utils.System_Alloc(mFileParserNum * sizeof(FileParser));
             for (int i = 0; i < mFileParserNum; ++i) list->FileParserTable[i] = mFileParsers[i];
             return list;

@@ -81,8 +81,7 @@ namespace CodeDiag
 			for (ulong s = 0; s < mData->mDefNum; ++s)
 			{
 				uint top = 50 + (uint)s * band;
-				var def = mData->mDefs[s];
-				Bitmap_DrawString(def == null ? "" : Module1.StringWideToString(def->mName), 10, top);
+				Bitmap_DrawString(Module1.StringWideToString(mData->mDefs[s]->mName), 10, top);
 				var bins = mData->mBins + s * (ulong)mData->mBinNum;
 				ulong max = 1;
 				for (int b = 0; b < mData->mBinNum; ++b) max = Math.Max(max, bins[b]);
