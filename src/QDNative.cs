@@ -317,7 +317,7 @@ namespace QDNative
 
         static bool List_Contains(List_int* aList, int aValue)
         {
-            for (int i = 0; aList != null && i < aList->mNum; ++i) if (aList->mArray[i] == aValue) return true;
+            for (int i = 0; i < aList->mNum; ++i) if (aList->mArray[i] == aValue) return true;
             return false;
         }
 
