@@ -200,6 +200,7 @@ namespace CodeDiag
                 fbd.ShowNewFolderButton = false;
                 if (fbd.ShowDialog() == DialogResult.OK)
                 {
+                    Utils.System_Free(mRootFolder);
                     mRootFolder = Utils.StringUni_StringWide_New(fbd.SelectedPath);
                     mRootFolderBox.Text = fbd.SelectedPath;
                 }
@@ -227,6 +228,7 @@ namespace CodeDiag
 
                 // A fresh parser list and folder parser are created for the new root.
                 mFileParsers = dll_fileparsers_get();
+                dllFolderParser_delete(mFolderParser);
                 mFolderParser = dllFolderParser_new();
 
                 Parse_Folder_Update();

@@ -98,6 +98,7 @@ namespace CodeDiag
 			Graphics graphics = mPictureBox.CreateGraphics();
 			// The bitmap is always 1024 by 768 and is stretched to the picture box.
 			mBitmap = new Bitmap(1024, 768, graphics);
+			graphics.Dispose();
 			mFont = new Font(FontFamily.GenericSansSerif, 18f);
 			mGraphics = Graphics.FromImage(mBitmap);
 		}

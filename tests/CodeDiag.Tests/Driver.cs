@@ -73,6 +73,7 @@ namespace CodeDiag.Tests
         /// </summary>
         public static void Browse(MainDialog aForm, string aRoot)
         {
+            Utils.System_Free(Pointer_Get(aForm, "mRootFolder"));
             Pointer_Set(aForm, "mRootFolder", Utils.StringUni_StringWide_New(aRoot));
             Control<TextBox>(aForm, "mRootFolderBox").Text = aRoot;
 
@@ -85,6 +86,7 @@ namespace CodeDiag.Tests
                 Pointer_Set(aForm, name, null);
             fileparsers = dll_fileparsers_get();
             Pointer_Set(aForm, "mFileParsers", fileparsers);
+            dllFolderParser_delete((FolderParser*)Pointer_Get(aForm, "mFolderParser"));
             var folderparser = dllFolderParser_new();
             Pointer_Set(aForm, "mFolderParser", folderparser);
             Call(aForm, "Parse_Folder_Update");
