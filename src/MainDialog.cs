@@ -290,7 +290,7 @@ namespace CodeDiag
                 }
                 else
                 {
-                    var data3 = (Counter_Streams*)(IntPtr)node.Tag;
+                    var counter = (Counter_Streams*)(IntPtr)node.Tag;
 
                     List<IntPtr> defs = null;
                     {
@@ -299,15 +299,14 @@ namespace CodeDiag
                         // and the chosen node itself is left out.
                         if (node.Parent != null && node.Parent.Parent != null)
                         {
-                            var node2 = node.Parent;
-                            var n = node2.Nodes.Count;
-                            for (int c = 0; c < n; ++c)
+                            var parent = node.Parent;
+                            for (int c = 0; c < parent.Nodes.Count; ++c)
                             {
-                                var node3 = node2.Nodes[c];
-                                if (node3 != node)
+                                var sibling = parent.Nodes[c];
+                                if (sibling != node)
                                 {
                                     if (defs == null) defs = new List<IntPtr>();
-                                    defs.Add((IntPtr)node3.Tag);
+                                    defs.Add((IntPtr)sibling.Tag);
                                 }
                             }
                         }
@@ -322,8 +321,8 @@ namespace CodeDiag
                             // wins, so duplicate names resolve to the earliest entry.
                             for (int fcnt = 0; fcnt < mParse_Folder->mFolderNum; ++fcnt)
                             {
-                                var data2 = (Data_Node*)(IntPtr)node.Parent.Tag;
-                                if (Utils.Wcscmp(data2->Name(), mParse_Folder->mFolders[fcnt].Name()) == 0)
+                                var parentcounter = (Data_Node*)(IntPtr)node.Parent.Tag;
+                                if (Utils.Wcscmp(parentcounter->Name(), mParse_Folder->mFolders[fcnt].Name()) == 0)
                                 {
                                     folder = &mParse_Folder->mFolders[fcnt];
                                     break;
@@ -334,8 +333,8 @@ namespace CodeDiag
                         {
                             for (int fcnt = 0; fcnt < mParse_Folder->mFileNum; ++fcnt)
                             {
-                                var data2 = (Data_Node*)(IntPtr)node.Parent.Tag;
-                                if (Utils.Wcscmp(data2->Name(), mParse_Folder->mFiles[fcnt].Name()) == 0)
+                                var parentcounter = (Data_Node*)(IntPtr)node.Parent.Tag;
+                                if (Utils.Wcscmp(parentcounter->Name(), mParse_Folder->mFiles[fcnt].Name()) == 0)
                                 {
                                     folder = &mParse_Folder->mFiles[fcnt];
                                     break;
@@ -364,9 +363,9 @@ namespace CodeDiag
                     fixed (IntPtr* defptr = defarray)
                     {
                         if (defptr != null) muldefs = (int**)defptr;
-                        mParse_Histogram = histogram_create(data3, folder, ref muldefnum, ref muldefs);
+                        mParse_Histogram = histogram_create(counter, folder, ref muldefnum, ref muldefs);
                     }
-                    new DisplayForm(mParse_Histogram, data3->mName).Show();
+                    new DisplayForm(mParse_Histogram, counter->mName).Show();
                 }
             }
         }
