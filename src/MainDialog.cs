@@ -445,16 +445,14 @@ namespace CodeDiag
                 switch((SearchResult_Type)data->mType)
                 {
                     case SearchResult_Type_Folder:
-                        var data_folder = (SearchResult_Folder*)(IntPtr)node.Tag;
-                        mSearch_Folder = data_folder;
+                        mSearch_Folder = (SearchResult_Folder*)(IntPtr)node.Tag;
                         mSearch_File = null;
                         mSearch_OpenSelectedFolderBtn.Enabled = true;
                         break;
 
                     default:
-                        var data_file = (SearchResult_File*)(IntPtr)node.Tag;
                         mSearch_Folder = null;
-                        mSearch_File = data_file;
+                        mSearch_File = (SearchResult_File*)(IntPtr)node.Tag;
                         mSearch_OpenSelectedFileBtn.Enabled = true;
                         break;
                 }
@@ -508,8 +506,7 @@ namespace CodeDiag
 
             // The search writes its result tree into the folder parser, and the form takes that
             // root as its own.
-            var folder = (SearchResult_Folder*)mFolderParser->Search;
-            mSearch_Root = folder;
+            mSearch_Root = (SearchResult_Folder*)mFolderParser->Search;
 
             Search_Result_Update();
 
@@ -524,7 +521,7 @@ namespace CodeDiag
                 {
                     // A search folder keeps its path in a general folder record, read with an
                     // explicit byte length.
-                    var generalfolder = (GeneralFolder*)SearchResult_Folder_General(folder);
+                    var generalfolder = SearchResult_Folder_General(folder);
 
                     System.Diagnostics.Process.Start("explorer", "\"" + Module1.StringWideToString(generalfolder->Path, generalfolder->PathByteNum) + "\"");
                 }

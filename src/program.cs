@@ -104,7 +104,7 @@ namespace CodeDiag
 		}
 		private void Bitmap_DrawString(string aString, uint aX_pixel, uint aY_pixel)
 		{
-			mGraphics.DrawString(aString, mFont, Brushes.Black, (float)aX_pixel, (float)aY_pixel, StringFormat.GenericDefault);
+			mGraphics.DrawString(aString, mFont, Brushes.Black, aX_pixel, aY_pixel, StringFormat.GenericDefault);
 		}
 		private void Bitmap_FillRectangle(uint aX_pixel, uint aY_pixel, uint aSizeX_pixel, uint aSizeY_pixel)
 		{
