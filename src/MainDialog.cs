@@ -475,7 +475,7 @@ namespace CodeDiag
             var request = mSearch_Request;
 
             // The checkbox states case sensitivity, while the request stores the inverse.
-            request->CaseInensitive = mSearch_CaseSensitiveCheck.CheckState != CheckState.Checked;
+            request->CaseInsensitive = mSearch_CaseSensitiveCheck.CheckState != CheckState.Checked;
 
             request->Code = mSearch_InCodeCheck.CheckState == CheckState.Checked;
             request->Comment = mSearch_InCommentCheck.CheckState == CheckState.Checked;

@@ -88,7 +88,7 @@ namespace QDNative
     public unsafe struct SearchRequest
     {
         public List_int* FileTypes;
-        public bool CaseInensitive;
+        public bool CaseInsensitive;
         public bool Code;
         public bool Comment;
         public bool Directive;
@@ -368,19 +368,19 @@ namespace QDNative
                 if (!enabled[aStreams[start]]) continue;
                 for (int i = start; i + wordLength <= end;)
                 {
-                    if (Word_Match(aText + i, word, wordLength, aRequest->CaseInensitive)) { ++hits; i += wordLength; }
+                    if (Word_Match(aText + i, word, wordLength, aRequest->CaseInsensitive)) { ++hits; i += wordLength; }
                     else ++i;
                 }
             }
             return hits;
         }
 
-        static bool Word_Match(char* aText, char* aWord, int aLength, bool aCaseInensitive)
+        static bool Word_Match(char* aText, char* aWord, int aLength, bool aCaseInsensitive)
         {
             for (int i = 0; i < aLength; ++i)
             {
                 char c1 = aText[i], c2 = aWord[i];
-                if (aCaseInensitive) { c1 = char.ToUpperInvariant(c1); c2 = char.ToUpperInvariant(c2); }
+                if (aCaseInsensitive) { c1 = char.ToUpperInvariant(c1); c2 = char.ToUpperInvariant(c2); }
                 if (c1 != c2) return false;
             }
             return true;
