@@ -37,9 +37,7 @@ namespace CodeDiag
         /// デザイナ サポートに必要なメソッドです。このメソッドの内容を
         /// コード エディタで変更しないでください。
         /// </summary>
-        private unsafe
-            
-            void InitializeComponent()
+        private unsafe void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainDialog));
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
