@@ -77,7 +77,7 @@ namespace CodeDiag
 			Bitmap_Create();
 			Bitmap_DrawString(Module1.StringWideToString(mNodeName), 10, 10);
 			// Each series gets a band: its name, then its bars, the largest bin at full height.
-			uint band = (uint)((768 - 50) / (int)mData->mDefNum);
+			uint band = (uint)((mBitmap.Height - 50) / (int)mData->mDefNum);
 			for (ulong s = 0; s < mData->mDefNum; ++s)
 			{
 				uint top = 50 + (uint)s * band;
